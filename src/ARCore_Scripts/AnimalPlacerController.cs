@@ -1034,13 +1034,13 @@ namespace GoogleARCore.Examples.HelloAR
 
         public void StartAnimation()
         {
-            animator.speed = 1;
-            animator.Rebind();
+            animatorAnimals.speed = 1;
+            animatorAnimals.Rebind();
         }
 
         public void StopAnimation()
         {
-            animator.speed = 200;
+            animatorAnimals.speed = 200;
         }
 
 
