@@ -110,6 +110,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
+        // Calls the script's method of that name at once.
         public void Invoke(string methodName, float time) => Call(methodName, null);
 
         // Steps the coroutine to its end.
