@@ -96,8 +96,6 @@ public class AnimalScene
         foreach (var gameObject in scripted) Guard(() => gameObject.SendMessage("Update"));
         foreach (var animated in GameObject.FindGameObjectsWithTag("3dobject").Append(Content))
             animated.GetComponent<Animator>().Update(deltaTime);
-        Input.touches = new Touch[0];
-        Input.keys = new KeyCode[0];
     }
 
     // One command: tap X Y, drag DX DY, back, wait S, arcore STATUS, or OBJECT METHOD [ARG] as a button sends it.
@@ -163,14 +161,13 @@ public class AnimalScene
     Dictionary<string, string> State()
     {
         var animal = Animal;
-        var speaker = Controller.GetComponent<AudioSource>();
         return new Dictionary<string, string>
         {
             ["animal"] = animal == null ? "none" : Describe(animal),
             ["animal animation"] = animal == null ? "none" : Describe(animal.GetComponent<Animator>(), animal.GetComponent<PlayableDirector>()),
-            ["spoken name"] = speaker.isPlaying ? "playing " + speaker.clip.name : "silent",
+            ["spoken name"] = Describe(Controller.GetComponent<AudioSource>()),
             ["content animation"] = Describe(Content.GetComponent<Animator>(), Content.GetComponent<PlayableDirector>()),
-            ["content audio"] = Content.GetComponent<AudioSource>().isPlaying ? "playing " + Content.GetComponent<AudioSource>().clip.name : "silent",
+            ["content audio"] = Describe(Content.GetComponent<AudioSource>()),
             ["planes"] = string.Join(", ", planes.Select(p => p.name + " renderer " + OnOff(p.GetComponent<Renderer>().enabled)
                 + " visualizer " + OnOff(p.GetComponent<DetectedPlaneVisualizer>().enabled))),
             ["scene"] = SceneManager.GetActiveScene().name,
@@ -178,6 +175,8 @@ public class AnimalScene
             ["quit"] = Application.hasQuit ? "yes" : "no",
         };
     }
+
+    static string Describe(AudioSource audio) => audio.isPlaying ? "playing " + audio.clip.name : "silent";
 
     static string OnOff(bool on) => on ? "on" : "off";
 

@@ -23,7 +23,7 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args)
         {
-            Record(methodName + "(" + string.Join(", ", args.Select(Show)) + ")");
+            Record(methodName, args);
             if (methodName != "runOnUiThread") return;
             onUiThread = true;
             try
@@ -38,19 +38,20 @@ namespace UnityEngine
 
         public T CallStatic<T>(string methodName, params object[] args)
         {
-            Record(methodName + "(" + string.Join(", ", args.Select(Show)) + ")");
+            Record(methodName, args);
             return Returned<T>(className);
         }
 
         public T GetStatic<T>(string fieldName)
         {
-            Record(fieldName);
+            Record(fieldName, null);
             return Returned<T>(className + "." + fieldName);
         }
 
         static T Returned<T>(string name) => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(name) : default;
 
-        void Record(string member) => calls.Add((onUiThread ? "ui: " : "") + className + "." + member);
+        void Record(string member, object[] args) => calls.Add((onUiThread ? "ui: " : "") + className + "." + member
+            + (args == null ? "" : "(" + string.Join(", ", args.Select(Show)) + ")"));
 
         static string Show(object arg) =>
             arg is string text ? "\"" + text + "\"" : arg is AndroidJavaObject obj ? obj.className : arg is Delegate ? "runnable" : arg.ToString();

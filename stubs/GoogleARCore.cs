@@ -93,12 +93,13 @@ namespace GoogleARCore
                 var facing = Vector3.Dot(ray.direction, normal);
                 if (Math.Abs(facing) < 1e-6f) continue;
                 var distance = Vector3.Dot(plane.CenterPose.position - ray.origin, normal) / facing;
-                var offset = ray.origin + ray.direction * distance - plane.CenterPose.position;
+                var point = ray.origin + ray.direction * distance;
+                var offset = point - plane.CenterPose.position;
                 if (distance <= 0 || distance >= nearest
                     || Math.Abs(Vector3.Dot(offset, rotation * new Vector3(1, 0, 0))) > plane.ExtentX / 2
                     || Math.Abs(Vector3.Dot(offset, rotation * new Vector3(0, 0, 1))) > plane.ExtentZ / 2) continue;
                 nearest = distance;
-                hitResult = new TrackableHit(new Pose(ray.origin + ray.direction * distance, rotation), distance, plane);
+                hitResult = new TrackableHit(new Pose(point, rotation), distance, plane);
             }
             return hitResult.Trackable != null;
         }
