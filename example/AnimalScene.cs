@@ -89,26 +89,26 @@ public class AnimalScene
     // The live animal, if one stands.
     public GameObject Animal => GameObject.FindGameObjectsWithTag("3dobject").FirstOrDefault();
 
-    public void Frame(Touch[] touches = null, KeyCode[] keys = null, float deltaTime = FrameTime)
+    public void Frame(Touch[] touches = null, KeyCode[] keys = null)
     {
         Input.touches = touches ?? new Touch[0];
         Input.keys = keys ?? new KeyCode[0];
         foreach (var gameObject in scripted) Guard(() => gameObject.SendMessage("Update"));
         foreach (var animated in GameObject.FindGameObjectsWithTag("3dobject").Append(Content))
-            animated.GetComponent<Animator>().Update(deltaTime);
+            animated.GetComponent<Animator>().Update(FrameTime);
     }
 
     // One command: tap X Y, drag DX DY, back, wait S, arcore STATUS, or OBJECT METHOD [ARG] as a button sends it.
     public void Run(string line)
     {
         var words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
-        var screenCentre = new Vector2(Screen.width / 2f, Screen.height / 2f);
         switch (words[0])
         {
             case "tap":
                 Frame(new[] { new Touch { phase = TouchPhase.Began, position = new Vector2(Number(words[1]), Number(words[2])) } });
                 break;
             case "drag":
+                var screenCentre = new Vector2(Screen.width / 2f, Screen.height / 2f);
                 Frame(new[] { new Touch { phase = TouchPhase.Moved, position = screenCentre, deltaPosition = new Vector2(Number(words[1]), Number(words[2])) } });
                 break;
             case "back":

@@ -1,5 +1,6 @@
-// Starts the animal scene, runs its first frame and prints its state, then runs the commands read from standard input, one a line, until the app
-// quits or the input ends. Commands: tap X Y, drag DX DY, back, wait S, arcore STATUS, OBJECT METHOD [ARG].
+// Starts the animal scene, runs its first frame and prints its state, then runs the commands read from standard input,
+// one a line, until the app quits or the input ends. Commands: tap X Y, drag DX DY, back, wait S, arcore STATUS,
+// OBJECT METHOD [ARG].
 using System;
 using UnityEngine;
 
