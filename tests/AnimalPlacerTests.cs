@@ -75,6 +75,7 @@ public class AnimalPlacerTests : SceneTest
     [Fact]
     public void ADragTurnsTheAnimalAboutTheVerticalAxisByHalfTheSidewaysMove()
     {
+        Assert.DoesNotContain("Exception", Run("drag 40 10"));
         var bear = PlaceBear();
         Run("drag 40 10");
 

@@ -610,7 +610,7 @@ namespace GoogleARCore.Examples.HelloAR
                     }
                 }
 
-                if (touch.phase == TouchPhase.Moved && Input.touchCount == 1)
+                if (touch.phase == TouchPhase.Moved && Input.touchCount == 1 && arObject != null)
                 {
                     startFingerPos = touch.deltaPosition;
                     arObject.transform.Rotate(new Vector3(0, -startFingerPos.x, startFingerPos.z * 0.5f) * 0.5f, Space.World);
