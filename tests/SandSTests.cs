@@ -26,5 +26,9 @@ public class SandSTests : SceneTest
 
         Run("Content StartTheAnimation", "Content StartAudio");
         Assert.Equal((true, 1f, PlayState.Playing), (audio.isPlaying, animator.speed, director.state));
+
+        audio.Stop();
+        Run("wait 2.5", "Content StartAudio");
+        Assert.False(audio.isPlaying);
     }
 }

@@ -65,7 +65,6 @@ public class SandS : MonoBehaviour
 
     public bool AnimatorIsPlaying()
     {
-        return animator.GetCurrentAnimatorStateInfo(0).length >
-               animator.GetCurrentAnimatorStateInfo(0).normalizedTime;
+        return animator.GetCurrentAnimatorStateInfo(0).normalizedTime < 1;
     }
 }
