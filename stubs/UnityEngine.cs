@@ -382,6 +382,9 @@ namespace UnityEngine
     {
         public bool isDone => true;
     }
+
+    // What a coroutine yields to go on once the frame is drawn; StartCoroutine steps past it at once.
+    public class WaitForEndOfFrame { }
 }
 
 namespace UnityEngine.Playables

@@ -742,6 +742,13 @@ namespace GoogleARCore.Examples.HelloAR
 
         public void SaveImage(string imageName)
         {
+            StartCoroutine(SaveMyImage(imageName));
+        }
+
+        IEnumerator SaveMyImage(string imageName)
+        {
+            // The screen can be read only once the frame is drawn.
+            yield return new WaitForEndOfFrame();
             NativeGallery.Permission permission = NativeGallery.SaveImageToGallery(theTexture2D(), "KidsAR", imageName);
         }
 
