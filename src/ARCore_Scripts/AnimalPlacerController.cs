@@ -629,20 +629,19 @@ namespace GoogleARCore.Examples.HelloAR
             ifAnimationFinished();
         }
 
-        void ChangeScaleDynamically(float verySmale, float hitDistance, float widenby)
+        void ChangeScaleDynamically(float verySmall, float hitDistance, float widenBy)
         {
-            float objectSmale = verySmale;
-            float smale = verySmale * widenby;
-            float big = verySmale * widenby * widenby;
-            float verybig = verySmale * widenby * widenby * widenby;
+            float small = verySmall * widenBy;
+            float big = verySmall * widenBy * widenBy;
+            float veryBig = verySmall * widenBy * widenBy * widenBy;
 
             if (hitDistance <= 0.4)
             {
-                arObject.transform.localScale = new Vector3(verySmale, verySmale, verySmale);
+                arObject.transform.localScale = new Vector3(verySmall, verySmall, verySmall);
             }
             else if (hitDistance > 0.4 && hitDistance <= 1.25)
             {
-                arObject.transform.localScale = new Vector3(smale, smale, smale);
+                arObject.transform.localScale = new Vector3(small, small, small);
             }
             else if (hitDistance > 1.25 && hitDistance <= 2.25)
             {
@@ -650,7 +649,7 @@ namespace GoogleARCore.Examples.HelloAR
             }
             else if (hitDistance > 2.25)
             {
-                arObject.transform.localScale = new Vector3(verybig, verybig, verybig);
+                arObject.transform.localScale = new Vector3(veryBig, veryBig, veryBig);
             }
         }
 
