@@ -122,7 +122,7 @@ namespace GoogleARCore.Examples.HelloAR
                             }
                             else
                             {
-                                var hitDistance = (float)Math.Round(hit.Distance, 2); ;
+                                var hitDistance = (float)Math.Round(hit.Distance, 2);
 
                                 switch (modelname)
                                 {
@@ -748,7 +748,7 @@ namespace GoogleARCore.Examples.HelloAR
         {
             // The screen can be read only once the frame is drawn.
             yield return new WaitForEndOfFrame();
-            NativeGallery.Permission permission = NativeGallery.SaveImageToGallery(theTexture2D(), "KidsAR", imageName);
+            NativeGallery.SaveImageToGallery(theTexture2D(), "KidsAR", imageName);
         }
 
         public void DisablePlane(string willDisable)
