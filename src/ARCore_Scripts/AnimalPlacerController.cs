@@ -62,7 +62,7 @@ namespace GoogleARCore.Examples.HelloAR
         List<DetectedPlane> m_AllPlanes = new List<DetectedPlane>();
         float rotationRate = 3.0f;    // Speed of rotation
         int fingerCount = 0;
-        Vector3 startFingerPos;
+        Vector3 fingerMove;
 
         string modelname = "ALLIGATOR";
         bool isObjectSelected = true;
@@ -101,7 +101,7 @@ namespace GoogleARCore.Examples.HelloAR
                 }
             }
 
-            var searchingForPlane = CheckObjectTouched();
+            var objectTouched = CheckObjectTouched();
 
             if (Input.touchCount > 0)
             {
@@ -109,7 +109,7 @@ namespace GoogleARCore.Examples.HelloAR
 
                 if (touch.phase == TouchPhase.Began)
                 {
-                    if (!searchingForPlane)
+                    if (!objectTouched)
                     {
                         TrackableHit hit;
                         TrackableHitFlags filter = TrackableHitFlags.PlaneWithinPolygon;
@@ -612,8 +612,8 @@ namespace GoogleARCore.Examples.HelloAR
 
                 if (touch.phase == TouchPhase.Moved && Input.touchCount == 1 && arObject != null)
                 {
-                    startFingerPos = touch.deltaPosition;
-                    arObject.transform.Rotate(new Vector3(0, -startFingerPos.x, startFingerPos.z * 0.5f) * 0.5f, Space.World);
+                    fingerMove = touch.deltaPosition;
+                    arObject.transform.Rotate(new Vector3(0, -fingerMove.x, fingerMove.z * 0.5f) * 0.5f, Space.World);
                 }
             }
 
@@ -786,9 +786,9 @@ namespace GoogleARCore.Examples.HelloAR
             }
         }
 
-        public void ChangeAlphapet(string alphapetName)
+        public void ChangeAlphapet(string animalName)
         {
-            modelname = alphapetName;
+            modelname = animalName;
         }
 
         public void DeleteObject(string willDelete)
@@ -856,8 +856,8 @@ namespace GoogleARCore.Examples.HelloAR
 
             activityContext = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
-            AndroidJavaClass notificationClass = new AndroidJavaClass("com.ralnerainc.kidsar.utils.ShowButtons");
-            buttonsObject = notificationClass.CallStatic<AndroidJavaObject>("instance");
+            AndroidJavaClass buttonsClass = new AndroidJavaClass("com.ralnerainc.kidsar.utils.ShowButtons");
+            buttonsObject = buttonsClass.CallStatic<AndroidJavaObject>("instance");
             buttonsObject.Call("setContext", activityContext);
 
             activityContext.Call("runOnUiThread", new AndroidJavaRunnable(() =>
@@ -1072,8 +1072,8 @@ namespace GoogleARCore.Examples.HelloAR
                 if (animatorAnimals.GetCurrentAnimatorStateInfo(0).normalizedTime > 1 &&
                    !animatorAnimals.IsInTransition(0))
                 {
-                    AndroidJavaClass notificationClass = new AndroidJavaClass("com.ralnerainc.kidsar.utils.ShowButtons");
-                    buttonsObject = notificationClass.CallStatic<AndroidJavaObject>("instance");
+                    AndroidJavaClass buttonsClass = new AndroidJavaClass("com.ralnerainc.kidsar.utils.ShowButtons");
+                    buttonsObject = buttonsClass.CallStatic<AndroidJavaObject>("instance");
                     buttonsObject.Call("setContext", activityContext);
 
                     activityContext.Call("runOnUiThread", new AndroidJavaRunnable(() =>
@@ -1083,8 +1083,8 @@ namespace GoogleARCore.Examples.HelloAR
                 }
                 else
                 {
-                    AndroidJavaClass notificationClass = new AndroidJavaClass("com.ralnerainc.kidsar.utils.ShowButtons");
-                    buttonsObject = notificationClass.CallStatic<AndroidJavaObject>("instance");
+                    AndroidJavaClass buttonsClass = new AndroidJavaClass("com.ralnerainc.kidsar.utils.ShowButtons");
+                    buttonsObject = buttonsClass.CallStatic<AndroidJavaObject>("instance");
                     buttonsObject.Call("setContext", activityContext);
 
                     activityContext.Call("runOnUiThread", new AndroidJavaRunnable(() =>
