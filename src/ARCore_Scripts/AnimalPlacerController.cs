@@ -925,7 +925,7 @@ namespace GoogleARCore.Examples.HelloAR
 
         public void PlaySpeak(string audioname)
         {
-            if (CheckIfAnimatorFinished())
+            if (CheckIfAnimatorNotFinished())
             {
                 StopAnimationAndAudio();
             }
@@ -1118,7 +1118,7 @@ namespace GoogleARCore.Examples.HelloAR
             return false;
         }
 
-        public bool CheckIfAnimatorFinished()
+        public bool CheckIfAnimatorNotFinished()
         {
             if (animatorAnimals.GetCurrentAnimatorStateInfo(0).normalizedTime > 1 && !animatorAnimals.IsInTransition(0))
             {
