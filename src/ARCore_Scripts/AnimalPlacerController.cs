@@ -919,10 +919,6 @@ namespace GoogleARCore.Examples.HelloAR
             soundAnimals.Resume();
         }
 
-        static Dictionary<string, int> cy;
-
-        static Dictionary<string, int> cz;
-
         public void PlaySpeak(string audioname)
         {
             if (CheckIfAnimatorNotFinished())
